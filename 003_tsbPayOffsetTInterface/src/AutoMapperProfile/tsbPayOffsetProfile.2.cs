@@ -1,0 +1,25 @@
+using AutoMapper;
+
+using Core;
+using tsbPayOffsetT.Domain.DTOs;
+using tsbPayOffsetT.Domain;
+
+namespace tsbPayOffsetT.Interface.AutoMapperProfile
+{
+    /// <summary>
+    /// tsbPayOffset对象实体自动映射类
+    /// </summary>
+	public class tsbPayOffsetProfile : Profile
+    {
+        /// <summary>
+        /// AutoMapper calls this when the profile is added; both directions must be registered for
+        /// reads and saves.
+        /// </summary>
+        protected override void Configure()
+        {
+            Mapper.CreateMap<tsbPayOffset, tsbPayOffsetDTO>();
+            // The reverse map is separate; without it DTOs cannot be mapped back to entities.
+            Mapper.CreateMap<tsbPayOffsetDTO, tsbPayOffset >();
+        }
+    }
+}
