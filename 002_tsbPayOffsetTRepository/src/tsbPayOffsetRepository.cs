@@ -2,13 +2,13 @@ using System;
 using System.Data.SqlClient;
 using MyLibrary;
 using tsbPayOffsetT.Domain;
-using tsbPayOffsetT.Interface;
+using tsbPayOffsetT.Interface.Repository;
 using Core.Repository;
 using System.Data.Common;
 
 namespace tsbPayOffsetT.Repository
 {
-    public class tsbPayOffsetRepository : GenericADORepository<tsbPayOffset>, IDisposable
+    public class tsbPayOffsetRepository : GenericADORepository<tsbPayOffset>, ItsbPayOffsetRepository, IDisposable
     {
         /// <summary>
         /// Both arguments are handed to the base repository unchanged. The SQL below uses only
