@@ -9,9 +9,5 @@ namespace System.Data.SqlClient
         public static readonly SqlClientFactory Instance = new SqlClientFactory();
 
         public override DbConnection CreateConnection() => new SqlConnection();
-
-        public override DbCommand CreateCommand() => new SqlCommand();
-
-        public override DbParameter CreateParameter() => new SqlParameter();
     }
 }

@@ -9,10 +9,6 @@ namespace System.Data.SqlClient
     {
         private const RegexOptions Options = RegexOptions.IgnoreCase | RegexOptions.Singleline;
 
-        public SqlCommand()
-        {
-        }
-
         public SqlCommand(string cmdText, SqlConnection connection)
         {
             Connection = connection;

@@ -5,10 +5,6 @@ namespace System.Data.SqlClient
 {
     public class SqlParameter : SqliteParameter
     {
-        public SqlParameter()
-        {
-        }
-
         public SqlParameter(string parameterName, object value) : base(parameterName, value)
         {
         }

@@ -23,11 +23,5 @@ namespace System.Data.SqlClient
         public override void Commit() => Inner.Commit();
 
         public override void Rollback() => Inner.Rollback();
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing) Inner.Dispose();
-            base.Dispose(disposing);
-        }
     }
 }
