@@ -62,8 +62,19 @@ INSERT INTO actPay1 VALUES (115, 1, 115, 7, 8), (115, 1, 115, 9, 8);");
         public void Del_tsbPayOffsetDtl_NoTrigger_deletes_the_linked_vouchers_then_the_offset_rows()
         {
             Seed();
+            // Payment 3 draws on a pre-pay of an earlier year: its voucher header is found by that year too.
+            tsbPayOffsetT.Domain.DTOs.tsbPayOffsetDTO earlier = Db.Record(3, 1, "three");
+            earlier.tsbPrePayYear = 114;
+            new tsbPayOffsetService(new tsbPayOffsetRepository(_connection, "System.Data.SqlClient"))
+                .NewData(new List<tsbPayOffsetT.Domain.DTOs.tsbPayOffsetDTO> { earlier });
+            Db.Scalar(_connection, @"
+INSERT INTO tsbPrePayDtl VALUES (115, 1, 1, 114, 1, 1, 1, 5);
+INSERT INTO tsbPayDtl VALUES (115, 1, 1, 115, 3, 1, 1, 6);
+INSERT INTO actPayVisa1 VALUES (115, 1, 114, 5, 1, 1, 1, 1, 1, 1, 6, 1);
+INSERT INTO actPay1 VALUES (115, 1, 114, 5, 6);");
 
             _biz.Del_tsbPayOffsetDtl_NoTrigger(115, 1, 1, 115, 1);
+            _biz.Del_tsbPayOffsetDtl_NoTrigger(115, 1, 1, 115, 3);
 
             Assert.Equal(new long[] { 2 }, Remaining("tsbPayOffset", "tsbPayNo"));
             Assert.Equal(new long[] { 9 }, Remaining("actPayVisa1", "acpPayNo"));

@@ -142,7 +142,7 @@ Delete AP1 From dbo.actPay1 AP1
 JOIN tsbPayOffset as tf on
     AP1.acmYear     = tf.tsbYear
 AND AP1.acmNo       = tf.tsbApplyNoPre
-AND AP1.acpPayYear  = tf.tsbPayYear
+AND AP1.acpPayYear  = tf.tsbPrePayYear
 AND AP1.acpPayNo  =   (
 select top 1 PD.tsbPayNoMapping from tsbPrePayDtl  PD where 1=1
 AND    PD.tsbYear = tf.tsbyear
