@@ -1,15 +1,14 @@
 using AutoMapper;
-
-using Core;
-using tsbPayOffsetT.Domain.DTOs;
 using tsbPayOffsetT.Domain;
+using tsbPayOffsetT.Domain.DTOs;
+
 
 namespace tsbPayOffsetT.Interface.AutoMapperProfile
 {
     /// <summary>
     /// tsbPayOffset对象实体自动映射类
     /// </summary>
-	public class tsbPayOffsetProfile : Profile
+    public class tsbPayOffsetProfile : Profile
     {
         /// <summary>
         /// AutoMapper calls this when the profile is added; both directions must be registered for
@@ -21,7 +20,7 @@ namespace tsbPayOffsetT.Interface.AutoMapperProfile
             // other.
             CreateMap<tsbPayOffset, tsbPayOffsetDTO>();
             // The reverse map is separate; without it DTOs cannot be mapped back to entities.
-            CreateMap<tsbPayOffsetDTO, tsbPayOffset >();
+            CreateMap<tsbPayOffsetDTO, tsbPayOffset>();
         }
     }
 }
