@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Data.SqlClient;
 using ADO;
 using MyLibrary;
 using ToolsFun;
