@@ -40,7 +40,6 @@ namespace tsbPayOffsetT.Service
             // leaves the insert uncommitted.
             using (TransactionScope transaction = new TransactionScope())
             {
-                Transaction tx = Transaction.Current;
                 int ret = 0;
                 try
                 {
