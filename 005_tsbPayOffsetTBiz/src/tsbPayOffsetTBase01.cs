@@ -35,7 +35,7 @@ namespace tsbPayOffsetT.Biz
         #region ■ Delete NoTrigger
         /// <summary>
         /// Same five keys and order as Del_tsbPayOffsetDtl; only the data-layer method differs,
-        /// deleting without firing triggers.
+        /// deleting the linked voucher details and headers before the offset rows.
         /// </summary>
         public void Del_tsbPayOffsetDtl_NoTrigger(int tmptsbYear, int tmptsbApplyNo, int tmptsbDecideNo,
                                                    int tmptsbPayYear, int tmptsbPayNo)
