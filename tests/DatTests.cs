@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ADO;
 using tsbPayOffsetT.Biz;
+using tsbPayOffsetT.Domain.DTOs;
 using tsbPayOffsetT.Repository;
 using tsbPayOffsetT.Service;
 using Xunit;
@@ -25,7 +26,7 @@ namespace tsbPayOffsetT.Tests
         {
             DataBaseExt.ConnectionString = _connection;
             new tsbPayOffsetService(new tsbPayOffsetRepository(_connection, "System.Data.SqlClient"))
-                .NewData(new List<tsbPayOffsetT.Domain.DTOs.tsbPayOffsetDTO> { Db.Record(1, 1, "one"), Db.Record(2, 1, "two") });
+                .NewData(new List<tsbPayOffsetDTO> { Db.Record(1, 1, "one"), Db.Record(2, 1, "two") });
             Db.Scalar(_connection, @"
 INSERT INTO tsbPrePayDtl VALUES (115, 1, 1, 115, 1, 1, 1, 7);
 INSERT INTO tsbPayDtl VALUES (115, 1, 1, 115, 1, 1, 1, 8);
@@ -63,10 +64,10 @@ INSERT INTO actPay1 VALUES (115, 1, 115, 7, 8), (115, 1, 115, 9, 8);");
         {
             Seed();
             // Payment 3 draws on a pre-pay of an earlier year: its voucher header is found by that year too.
-            tsbPayOffsetT.Domain.DTOs.tsbPayOffsetDTO earlier = Db.Record(3, 1, "three");
+            tsbPayOffsetDTO earlier = Db.Record(3, 1, "three");
             earlier.tsbPrePayYear = 114;
             new tsbPayOffsetService(new tsbPayOffsetRepository(_connection, "System.Data.SqlClient"))
-                .NewData(new List<tsbPayOffsetT.Domain.DTOs.tsbPayOffsetDTO> { earlier });
+                .NewData(new List<tsbPayOffsetDTO> { earlier });
             Db.Scalar(_connection, @"
 INSERT INTO tsbPrePayDtl VALUES (115, 1, 1, 114, 1, 1, 1, 5);
 INSERT INTO tsbPayDtl VALUES (115, 1, 1, 115, 3, 1, 1, 6);
